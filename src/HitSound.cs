@@ -1,0 +1,76 @@
+using System;
+using System.Collections;
+using UnityEngine;
+
+public class HitSound : MonoBehaviour
+{
+	/// <summary>
+	/// One shared one-shot source, created by the first instance, serves every HitSound.
+	/// </summary>
+	private static GameObject go;
+	private static AudioSource myaudio;
+	public static	bool	muted = false;
+	
+	
+	public AudioClip[] clips;
+	
+	private float lastPlayTime;
+
+	public HitSound ()
+	{
+	}
+	
+	public AudioClip GetClip() 
+	{
+		// clips must hold at least one clip; the integer Range excludes the maximum.
+		return clips[UnityEngine.Random.Range(0, clips.Length)];
+	}
+	
+	void Start() 
+	{
+		if (go == null) 
+		{
+			go = new GameObject("one shot audio");
+			myaudio = go.AddComponent<AudioSource>();
+		}
+	}
+	
+	void OnCollisionEnter(Collision collinfo) 
+	{
+		if(muted)
+			return;
+		
+		// Soft touches are ignored, and each object plays at most once per half second.
+		if (collinfo.impactForceSum.magnitude > 1) 
+		{
+			if (Time.time > lastPlayTime + 0.5f) 
+			{
+				// Without its own source, the shared one is moved to the first contact point.
+				if (audio == null) 
+				{
+					myaudio.minDistance = 5f;
+					go.transform.position = collinfo.contacts[0].point;
+				} 
+				else 
+				{
+					myaudio = audio;
+				}
+				
+				myaudio.clip = GetClip();
+				myaudio.pitch = UnityEngine.Random.Range(0.8f, 1.2f);
+				// Force 5 gives half the effects volume; 10 or more gives full.
+				myaudio.volume = Mathf.Clamp01(SoundManager.Instance.EffectsVolume * (collinfo.impactForceSum.magnitude/10f));
+			    myaudio.PlayOneShot(myaudio.clip);
+				lastPlayTime = Time.time;
+			}
+		}
+	}
+	
+	private IEnumerator audioSourceKiller(AudioSource audio)
+	{
+		yield return 0;
+		while(audio.isPlaying) { yield return 0; }
+		
+		Destroy(audio.gameObject);
+	}
+}
