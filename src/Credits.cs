@@ -19,12 +19,18 @@ public class Credits : MonoBehaviour
     // Update is called once per frame
     void Update()
     {
-        // Any key or touch leaves the credits; nothing happens unless a listener is set.
+        // Any key or touch leaves the credits; without a listener it goes back through Loading, as
+        // HighScores does.
         if (Input.anyKeyDown)
         {
             if (OnToMenu != null)
             {
                 OnToMenu(eMenus.mainMenu);
+            }
+            else
+            {
+                Ingamelogic.Instance.nextScene = 0;
+                Application.LoadLevel(2);
             }
         }
     }

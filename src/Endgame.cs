@@ -8,12 +8,13 @@ public class Endgame : MonoBehaviour
 
     public void SetScore()
     {
-        // Sets the label to the label's own string form, not to a score value.
-        lbl_Score.Text = lbl_Score.ToString();
+        // The score of the run, cut to a whole number as the high scores store it.
+        lbl_Score.Text = ((int)Ingamelogic.Instance.score).ToString();
     }
 
     public void AnimThings()
     {
-
+        pS_YourScore.animation.Play();
+        pS_PressEnter.animation.Play();
     }
 }

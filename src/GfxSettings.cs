@@ -79,9 +79,9 @@ public class GfxSettings : MonoBehaviour
 			Glow = PlayerPrefs.GetInt("GfxGlow") == 1;
 		}
 		
-		if(PlayerPrefs.HasKey("GfxSSAO"))
+		if(PlayerPrefs.HasKey("GfxVignetting"))
 		{
-			Vignetting = PlayerPrefs.GetInt("GfxSSAO") == 1;
+			Vignetting = PlayerPrefs.GetInt("GfxVignetting") == 1;
 		}
 		
 		if(PlayerPrefs.HasKey("GfxAntialiasing"))
@@ -121,7 +121,6 @@ public class GfxSettings : MonoBehaviour
 		{
 			BumpedMaterilas = PlayerPrefs.GetInt("GfxBumpedMaterilas") == 1;
 		}
-		UsePreset(eGfxPreset.Android);
 	}
 	
 	/// <summary>

@@ -86,9 +86,9 @@ public class MainMenu : MonoBehaviour
 		// Appends exactly one platform directory to adBaseURL, for example base + "pc/". Awake
 		// runs once per instance, so the suffix is never added twice.
 		if (GfxSettings.CurrentGfxSettings == eGfxPreset.Ipad1 || GfxSettings.CurrentGfxSettings == eGfxPreset.Ipad2) {
-			adBaseURL += (GfxSettings.ScreenSize == eScreenSize.Mobile) ? iOSMobileDir : iOSTabletDir;
-		}else if (GfxSettings.CurrentGfxSettings == eGfxPreset.android) {
-			adBaseURL += (GfxSettings.ScreenSize == eScreenSize.Mobile) ? androidMobileDir : androidTabletDir;
+			adBaseURL += (GfxSettings.ScreenSize == eSize.Mobile) ? iOSMobileDir : iOSTabletDir;
+		}else if (GfxSettings.CurrentGfxSettings == eGfxPreset.Android) {
+			adBaseURL += (GfxSettings.ScreenSize == eSize.Mobile) ? androidMobileDir : androidTabletDir;
 		}else {
 			adBaseURL += pcDir;
 		}
@@ -104,7 +104,7 @@ public class MainMenu : MonoBehaviour
 		
 		// On the Ipad1 and android presets the scene drops both planes and the snow particle
 		// collider. Later code must not assume plane1, plane2 or that collider still exist.
-		if (GfxSettings.CurrentGfxSettings == eGfxPreset.Ipad1 || GfxSettings.CurrentGfxSettings == eGfxPreset.android) {
+		if (GfxSettings.CurrentGfxSettings == eGfxPreset.Ipad1 || GfxSettings.CurrentGfxSettings == eGfxPreset.Android) {
 			Destroy(plane1);
 			Destroy(plane2);
 			Destroy(((GameObject)snow.gameObject).GetComponent("WorldParticleCollider"));

@@ -7,13 +7,13 @@ using System.Collections.Generic;
 /// switch and is never mapped to a clip.
 /// </summary>
 public enum MusicModes {General, Credits, end1, end2, end3, end4, None};
-public enum GUISounds {click01, click02Tap, click02, click03, pause, toppyTap, unpause};
+public enum GUISounds {click01, click02Tap, click02, click03, pause, toppyTap, unpause, click011, click012, click013, click014, click015};
 public enum Ambients {ColdWinter01, Forest01_E, Forest02_E, Gewitter01, Rain01, RainWindy, Snow};
 /// <summary>
 /// Each value's ordinal is used as an index into IngameSounds, so the enum order must match the
 /// array order set in the inspector.
 /// </summary>
-public enum EffectSounds { announcer, engine, itembox, jump, shiftdown, shiftup, soundwarp, starswarble, tvoff, tumble, wall, whooshWall, handbrakeStart, handbrakeLoop, strollerEmptyLoop, hitStroller, hitManhole };
+public enum EffectSounds { announcer, engine, itembox, jump, shiftdown, shiftup, soundwarp, starswarble, tvoff, tumble, wall, whooshWall, handbrakeStart, handbrakeLoop, strollerEmptyLoop, hitStroller, hitManhole, hohoho, gift1, gift2, gift3, horseShoe };
 /// <summary>
 /// Each value's ordinal indexes Ingame1DSounds, so reordering or inserting values shifts every clip
 /// after it.
@@ -26,7 +26,7 @@ public class MusicPlayer : MonoBehaviour {
 	
 	private float ambientVolume;
 	
-	private MusicModes currentMode;
+	private MusicModes currentMode = MusicModes.None;
 	
 	/// <summary>
 	/// Starts at -1 so Awake can tell that no volume has been loaded yet and read the saved values.
