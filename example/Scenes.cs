@@ -469,6 +469,7 @@ public static class Scenes
         GameObject sled = Obj("OldSled", null, 10, 0.6f, -10);
         Add<SleepingRigidbody>(sled);
         Box(sled, Vector3.one);
+        Add<MeshRenderer>(sled);
 
         GameObject fence = Obj("Fence", null, -20, 0, 0);
         for (int i = 0; i < 3; i++) Box(Obj("post" + i, fence.transform, 0, 0.5f, i * 3), new Vector3(0.3f, 1, 0.3f));
@@ -478,7 +479,7 @@ public static class Scenes
 
         SceneCustomizer customizer = Add<SceneCustomizer>(Obj("SceneCustomizer", null));
         customizer.ObjectsToHide = new[] { Obj("Decoration", null, 5, 0, 5) };
-        customizer.MaterialsToModify = new[] { house.transform.GetChild(0).renderer.material };
+        customizer.MaterialsToModify = new[] { sled.renderer.material };
         customizer.ShadersToMaterials = new[] { Shader.Find("Mobile/Diffuse") };
     }
 

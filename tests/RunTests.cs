@@ -40,6 +40,8 @@ public class RunTests : GameTest
         Run("press btn_Accelerate", "wait 2");
         Assert.Equal(1, Deers.gear);
         Assert.True(team.position.z > 5);
+        Assert.True(Get<Animation>("Deer0/_deer").IsPlaying("a_walk"));
+        Assert.True(Vector3.Distance(Obj("PullingPoint").transform.position, Obj("FollowPoint").transform.position) < 0.01f);
         Run("tilt -1 0.3 0", "wait 1");
         Assert.Equal(1f, Deers.steerRatio);
         Assert.True(team.position.x > 1);
