@@ -1,37 +1,12 @@
-using System.Collections;
-
 using UnityEngine;
 
 
 /// <summary>
-/// Pickup that grants the carrot bonus when the sleigh's trigger collider enters it, as Horseshoe does
-/// for its own.
+/// Pickup that grants the carrot bonus; it is collected as the cookie is.
 /// </summary>
-public class Carrot : MonoBehaviour
+public class Carrot : Cookie
 {
-    Trigger trigger;
-
-	void Start () {
-         trigger = gameObject.GetComponent<Trigger>();
-         trigger.Enter += new Trigger.TriggerEvent(onEnter);
-	}
-
-    IEnumerator animateCollect()
-    {
-        while (transform.position.y < 100) {
-            transform.Translate(new Vector3(0f, 0f, 10f * Time.deltaTime));
-	    yield return new WaitForEndOfFrame();
-        }
-        gameObject.SetActiveRecursively(false);
+    protected override void grantBonus() {
+        Ingamelogic.Instance.enableCarrotBonus();
     }
-
-    void onEnter(Trigger t, Collider c) {
-        if (c == Ingamelogic.Instance.santaTriggerCollider) {
-            Ingamelogic.Instance.enableCarrotBonus();
-            gameObject.collider.enabled = false;
-            StartCoroutine(animateCollect());
-            SoundManager.Instance.PlayIngameSound(EffectSounds.itembox, gameObject);
-        }
-    }
-
 }

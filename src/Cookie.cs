@@ -25,9 +25,13 @@ public class Cookie : MonoBehaviour
         gameObject.SetActiveRecursively(false);
     }
 
+    protected virtual void grantBonus() {
+        Ingamelogic.Instance.enableCookieBonus();
+    }
+
     void onEnter(Trigger t, Collider c) {
         if (c == Ingamelogic.Instance.santaTriggerCollider) {
-            Ingamelogic.Instance.enableCookieBonus();
+            grantBonus();
             gameObject.collider.enabled = false;
             StartCoroutine(animateCollect());
             SoundManager.Instance.PlayIngameSound(EffectSounds.itembox, gameObject);

@@ -131,7 +131,9 @@ public class PartsTests : GameTest
         Assert.True(Obj("SnowFall").particleEmitter.worldVelocity.z < -2);
         team.position = new Vector3(-20, 0.1f, 1);
         Run("wait 0.2");
-        Assert.True(team.position.z > 1);
+        // Driving on through the fence posts, which do not push the team aside.
+        Assert.Equal(-20f, team.position.x, 3);
+        Assert.True(team.position.z > 2);
         Run("menu SceneCustomizer Apply settings");
         Assert.Null(Obj("Decoration"));
         Assert.Equal("Mobile/Diffuse", Obj("OldSled").renderer.material.shader.name);

@@ -136,14 +136,18 @@ public class RunTests : GameTest
     }
 
     [Fact]
-    public void ACookiePickedUpThroughItsTriggerDoublesTheScore()
+    public void BonusesArePickedUpThroughTheirTriggers()
     {
         StartRun();
-        GameObject cookie = (GameObject)Object.Instantiate(Resources.Load("_cookie"));
-        cookie.transform.position = new Vector3(0, 0.5f, 60);
-        PutSantaAt(cookie.transform.position);
+        foreach (string bonus in new[] { "_cookie", "_carrot" })
+        {
+            GameObject pickup = (GameObject)Object.Instantiate(Resources.Load(bonus));
+            pickup.transform.position = new Vector3(0, 0.5f, 60);
+            PutSantaAt(pickup.transform.position);
+            Assert.Contains("sound " + bonus + "(Clone): itembox", Output);
+        }
         Assert.Equal(2f, Logic.scoreMultiplier);
-        Assert.Contains("sound _cookie(Clone): itembox", Output);
+        Assert.True(Logic.isCarrotEnabled);
         Run("wait 0.5");
         Assert.False(Hidden("cake"));
         Assert.False(Hidden("lbl_doubleScore"));
