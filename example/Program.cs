@@ -97,12 +97,17 @@ public static class Game
                     Host.Step(FrameTime);
                     break;
                 case "touch":
+                    // A touch also acts as the mouse on what the main camera sees under it.
                     Vector2 at = new Vector2(F(w[1]), F(w[2]));
+                    RaycastHit hit;
+                    GameObject touched = Camera.main != null && Physics.Raycast(Camera.main.ScreenPointToRay(at), out hit) ? hit.collider.gameObject : null;
                     Input.SetTouch(at, TouchPhase.Began);
                     Input.SetMouseButton(0, true);
+                    if (touched != null) Host.QueueMouseEvent(touched, "OnMouseDown");
                     Host.Step(FrameTime);
                     Input.SetTouch(at, TouchPhase.Ended);
                     Input.SetMouseButton(0, false);
+                    if (touched != null) { Host.QueueMouseEvent(touched, "OnMouseUp"); Host.QueueMouseEvent(touched, "OnMouseUpAsButton"); }
                     Host.Step(FrameTime);
                     break;
                 case "type": Input.TypeText(rest); Host.Step(FrameTime); break;

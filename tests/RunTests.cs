@@ -45,6 +45,7 @@ public class RunTests : GameTest
         Run("tilt -1 0.3 0", "wait 1");
         Assert.Equal(1f, Deers.steerRatio);
         Assert.True(team.position.x > 1);
+        Assert.NotEqual(Quaternion.identity, Obj("head").transform.localRotation);
         Run("tilt -1 0 0", "release btn_Accelerate", "press btn_Brake", "wait 4");
         Assert.Equal(-1, Deers.gear);
         Assert.True(team.InverseTransformDirection(team.rigidbody.velocity).z < -1);
