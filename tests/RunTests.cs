@@ -195,6 +195,7 @@ public class RunTests : GameTest
         Assert.False(Hidden("Endgame"));
         Assert.True(Hidden("GiftCounter"));
         Assert.Equal("1234", Get<SpriteText>("lbl_EndScore").Text);
+        Assert.True(Get<Animation>("pS_YourScore").isPlaying && Get<Animation>("pS_PressEnter").isPlaying);
         Run("key Return", "wait 0.1");
         Assert.Contains("HighScores", Host.LoadedScenes);
         Assert.NotNull(Obj("HsInput(Clone)"));
