@@ -492,7 +492,7 @@ public static class Scenes
             hint.type = type;
             hint.index = (int)indexAndName[i];
             // The panel's art sits off its anchor, so a resting hint is out of view.
-            Label(hint.transform, "lbl_" + hint.name, hint.name, type == 0 ? 0 : -500, type == 0 ? -300 : -300);
+            Label(hint.transform, "lbl_" + hint.name, hint.name, type == 0 ? 0 : -500, -300);
         }
         return group;
     }
