@@ -82,7 +82,7 @@ namespace UnityEngine
         {
             mb.awoken = true;
             pendingStart.Add(mb);
-            Call(mb, "Awake", null, false);
+            Call(mb, "Awake", null);
         }
 
         public static GameObject Find(string name)
@@ -106,7 +106,7 @@ namespace UnityEngine
         }
 
         // Calls a message on a script; returns whether the script has it. Exceptions are logged as the console does.
-        internal static bool Call(MonoBehaviour mb, string message, object arg, bool hasArg)
+        internal static bool Call(MonoBehaviour mb, string message, object arg)
         {
             MethodInfo m = FindMethod(mb.GetType(), message);
             if (m == null) return false;
@@ -138,7 +138,7 @@ namespace UnityEngine
             {
                 if (go.destroyed || !go.activeSelf) continue;
                 foreach (Component c in go.components.ToArray())
-                    if (c is MonoBehaviour mb && mb.started && mb.isEnabled && !mb.destroyed && go.activeSelf) Call(mb, message, null, false);
+                    if (c is MonoBehaviour mb && mb.started && mb.isEnabled && !mb.destroyed && go.activeSelf) Call(mb, message, null);
             }
         }
 
@@ -151,7 +151,7 @@ namespace UnityEngine
                 {
                     mb.started = true;
                     pendingStart.Remove(mb);
-                    Call(mb, "Start", null, false);
+                    Call(mb, "Start", null);
                 }
             }
         }
@@ -241,7 +241,6 @@ namespace UnityEngine
             {
                 if (go.transform.parent != null) go.transform.parent.children.Remove(go.transform);
                 MarkDestroyed(go);
-                objects.RemoveAll(o => o.destroyed);
             }
             else if (obj is Component c)
             {
@@ -330,6 +329,7 @@ namespace UnityEngine
                 {
                     foreach (GameObject go in objects.ToArray())
                         if (!go.destroyed && !go.transform.root.gameObject.dontDestroy && go.transform.parent == null) DestroyNow(go);
+                    objects.RemoveAll(o => o.destroyed);
                     LoadedScenes.Clear();
                 }
                 int first = objects.Count;
@@ -387,6 +387,7 @@ namespace UnityEngine
             ResumeCoroutines(true);
 
             foreach (Object o in toDestroy.ToArray()) DestroyNow(o);
+            if (toDestroy.Count > 0) objects.RemoveAll(o => o.destroyed);
             toDestroy.Clear();
             Input.EndFrame();
         }

@@ -153,7 +153,7 @@ namespace UnityEngine
         {
             bool received = false;
             foreach (Component c in components.ToArray())
-                if (c is MonoBehaviour mb && !c.destroyed) received |= Host.Call(mb, methodName, value, value != null);
+                if (c is MonoBehaviour mb && !c.destroyed) received |= Host.Call(mb, methodName, value);
             if (!received && options == SendMessageOptions.RequireReceiver)
                 Debug.Log("SendMessage " + methodName + " has no receiver!");
         }

@@ -245,16 +245,19 @@ namespace UnityEngine
             return true;
         }
 
-        private static bool Paired(Collider a, Collider b)
+        private static bool Paired(Collider a, Collider b, Dictionary<Collider, Rigidbody> bodyOf)
         {
             if (ignored.Contains(Key(a, b))) return false;
-            Rigidbody ra = a.attachedRigidbody, rb = b.attachedRigidbody;
+            Rigidbody ra = bodyOf[a], rb = bodyOf[b];
             return (ra != null || rb != null) && !(ra != null && ra == rb);
         }
 
         internal static void Step(float dt, List<GameObject> objects)
         {
             List<Collider> colliders = Colliders(objects);
+            // Each collider's body is looked up once a step.
+            Dictionary<Collider, Rigidbody> bodyOf = new Dictionary<Collider, Rigidbody>();
+            foreach (Collider c in colliders) bodyOf[c] = c.attachedRigidbody;
             List<Rigidbody> bodies = new List<Rigidbody>();
             foreach (GameObject go in objects.ToArray())
                 if (go.activeSelf && !go.destroyed)
@@ -267,10 +270,10 @@ namespace UnityEngine
                 if (body.isKinematic || body.sleeping) continue;
                 foreach (Collider a in colliders)
                 {
-                    if (a.isTrigger || a.attachedRigidbody != body) continue;
+                    if (a.isTrigger || bodyOf[a] != body) continue;
                     foreach (Collider c in colliders)
                     {
-                        if (c.isTrigger || c == a || !Paired(a, c)) continue;
+                        if (c.isTrigger || c == a || !Paired(a, c, bodyOf)) continue;
                         Vector3 aMin, aMax, cMin, cMax;
                         a.GetBox(out aMin, out aMax);
                         c.GetBox(out cMin, out cMax);
@@ -306,17 +309,18 @@ namespace UnityEngine
 
             HashSet<long> nowTriggering = new HashSet<long>();
             List<KeyValuePair<string, KeyValuePair<Collider, Collider>>> events = new List<KeyValuePair<string, KeyValuePair<Collider, Collider>>>();
-            foreach (Collider t in colliders)
+            // Boxes as the bodies now stand, each worked out once.
+            Vector3[] mins = new Vector3[colliders.Count], maxs = new Vector3[colliders.Count];
+            for (int i = 0; i < colliders.Count; i++) colliders[i].GetBox(out mins[i], out maxs[i]);
+            for (int ti = 0; ti < colliders.Count; ti++)
             {
+                Collider t = colliders[ti];
                 if (!t.isTrigger) continue;
-                Vector3 tMin, tMax;
-                t.GetBox(out tMin, out tMax);
-                foreach (Collider o in colliders)
+                for (int oi = 0; oi < colliders.Count; oi++)
                 {
-                    if (o == t || (o.isTrigger && o.id < t.id) || !Paired(t, o)) continue;
-                    Vector3 oMin, oMax;
-                    o.GetBox(out oMin, out oMax);
-                    if (!Overlap(tMin, tMax, oMin, oMax, 0)) continue;
+                    Collider o = colliders[oi];
+                    if (o == t || (o.isTrigger && o.id < t.id) || !Paired(t, o, bodyOf)) continue;
+                    if (!Overlap(mins[ti], maxs[ti], mins[oi], maxs[oi], 0)) continue;
                     long key = Key(t, o);
                     nowTriggering.Add(key);
                     KeyValuePair<Collider, Collider> pair = new KeyValuePair<Collider, Collider>(t, o);
