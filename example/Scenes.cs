@@ -86,6 +86,17 @@ public static class Scenes
         return Add<Camera>(go);
     }
 
+    // A screen's own camera: the listener and the image effects that GfxSettings switches.
+    static Camera ScreenCam(string name, float y)
+    {
+        Camera cam = Cam(name, null, true, 0, y, -10);
+        Add<AudioListener>(cam.gameObject);
+        Add<BloomAndLensFlares>(cam.gameObject);
+        Add<GlowEffect>(cam.gameObject);
+        Add<Vignetting>(cam.gameObject);
+        return cam;
+    }
+
     // The orthographic camera that EZ GUI's HUDs are laid out under (half height 384 at 1024x768).
     static Camera GuiCam(Transform parent)
     {
@@ -135,14 +146,7 @@ public static class Scenes
             mp.Ingame1DSounds = Clips(typeof(Sounds1D), 1);
             return go;
         });
-        Host.RegisterPrefab("_gift_placed", () =>
-        {
-            GameObject go = Obj("_gift_placed", null);
-            Box(go, new Vector3(1.5f, 1.5f, 1.5f), true);
-            Add<Trigger>(go);
-            Add<Gift>(go).particleObject = Emitter(Obj("GiftParticles", go.transform), false).gameObject;
-            return go;
-        });
+        Pickup<Gift>("_gift_placed", gift => gift.particleObject = Emitter(Obj("GiftParticles", gift.transform), false).gameObject);
         Pickup<Cookie>("_cookie");
         Pickup<Carrot>("_carrot");
         Pickup<Horseshoe>("_horseshoe");
@@ -171,14 +175,15 @@ public static class Scenes
         });
     }
 
-    static void Pickup<T>(string name) where T : Component
+    static void Pickup<T>(string name, Action<T> more = null) where T : Component
     {
         Host.RegisterPrefab(name, () =>
         {
             GameObject go = Obj(name, null);
             Box(go, new Vector3(1.5f, 1.5f, 1.5f), true);
             Add<Trigger>(go);
-            Add<T>(go);
+            T pickup = Add<T>(go);
+            if (more != null) more(pickup);
             return go;
         });
     }
@@ -187,12 +192,8 @@ public static class Scenes
     // The main camera looks down +z at the 3D buttons; a touch at a screen point hits what is there.
     static void MainMenuScene()
     {
-        Camera main = Cam("Main Camera", null, true, 0, 1, -10);
-        Add<AudioListener>(main.gameObject);
+        Camera main = ScreenCam("Main Camera", 1);
         Add<MainCam>(main.gameObject);
-        Add<BloomAndLensFlares>(main.gameObject);
-        Add<GlowEffect>(main.gameObject);
-        Add<Vignetting>(main.gameObject);
         Anim(main.gameObject, 1.5f, WrapMode.Once, "AnimFinshed", "cam_move_start", "cam_move_1", "cam_move_2", "cam_move_3");
         Anim(main.gameObject, 4f, WrapMode.Loop, null, "cam_idle");
 
@@ -322,11 +323,7 @@ public static class Scenes
     // ---------- scene 5: credits ----------
     static void CreditsScene()
     {
-        Camera cam = Cam("Credits Camera", null, true, 0, 0, -10);
-        Add<AudioListener>(cam.gameObject);
-        Add<BloomAndLensFlares>(cam.gameObject);
-        Add<GlowEffect>(cam.gameObject);
-        Add<Vignetting>(cam.gameObject);
+        Camera cam = ScreenCam("Credits Camera", 0);
         Credits credits = Add<Credits>(Obj("Credits", cam.transform, 0, 0, 10));
         credits.creditAnim = Anim(Obj("CreditRoll", credits.transform), 60f, WrapMode.Once, null, "credits");
     }

@@ -29,27 +29,29 @@ public class Chimney : MonoBehaviour
 
 	void OnTriggerEnter(Collider c)
 	{
-		if (!isActived || c != Ingamelogic.Instance.santaTriggerCollider)
-			return;
-
-		isInsideActived = true;
-		if (Ingamelogic.Instance.numCollectedGifts > 0)
-		{
-			Hint.showHint(HintType.deliverGift);
-			getHud().giftCounter.startPulse();
-		}
+		santaMoved(c, true);
 	}
 
 	void OnTriggerExit(Collider c)
 	{
+		santaMoved(c, false);
+	}
+
+	// With gifts carried, inside the lit chimney the deliver hint shows and the counter pulses;
+	// leaving it points back to the spark.
+	private void santaMoved(Collider c, bool inside)
+	{
 		if (!isActived || c != Ingamelogic.Instance.santaTriggerCollider)
 			return;
 
-		isInsideActived = false;
+		isInsideActived = inside;
 		if (Ingamelogic.Instance.numCollectedGifts > 0)
 		{
-			Hint.showHint(HintType.followSpark);
-			getHud().giftCounter.stopPulse();
+			Hint.showHint(inside ? HintType.deliverGift : HintType.followSpark);
+			if (inside)
+				getHud().giftCounter.startPulse();
+			else
+				getHud().giftCounter.stopPulse();
 		}
 	}
 

@@ -12,7 +12,6 @@ public class AutoSpriteControlBase : SpriteRoot, IUIObject
 	EZValueChangedDelegate valueChangedDelegate;
 
 	public void SetInputDelegate(EZInputDelegate del) { inputDelegate = del; }
-	public void AddInputDelegate(EZInputDelegate del) { inputDelegate += del; }
 	public void SetValueChangedDelegate(EZValueChangedDelegate del) { valueChangedDelegate = del; }
 
 	// Host side: sends one pointer event to this control. Delegates get it by ref, in the order added.

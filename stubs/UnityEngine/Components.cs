@@ -1,6 +1,5 @@
 // Stand-in for the Unity engine's built-in components: animation, audio, camera, renderers and the
 // legacy particles. Art is data only: nothing is drawn; sounds played are printed.
-using System.Collections;
 using System.Collections.Generic;
 
 namespace UnityEngine
@@ -31,7 +30,7 @@ namespace UnityEngine
         public float length { get { return clip.length; } }
     }
 
-    public class Animation : Behaviour, IEnumerable
+    public class Animation : Behaviour
     {
         public AnimationClip clip;
         private List<AnimationState> states = new List<AnimationState>();
@@ -43,7 +42,6 @@ namespace UnityEngine
             if (clip == null) clip = newClip;
         }
         public AnimationState this[string name] { get { return states.Find(s => s.name == name); } }
-        public IEnumerator GetEnumerator() { return states.GetEnumerator(); }
         public bool isPlaying { get { return states.Exists(s => s.enabled); } }
         public bool IsPlaying(string name) { AnimationState s = this[name]; return s != null && s.enabled; }
 
@@ -60,9 +58,7 @@ namespace UnityEngine
         }
         public void CrossFade(string name) { Play(name); }
         public void CrossFade(string name, float fadeLength) { Play(name); }
-        public void CrossFade(string name, float fadeLength, PlayMode mode) { Play(name, mode); }
         public void Stop() { foreach (AnimationState s in states) { s.enabled = false; s.time = 0; } }
-        public void Stop(string name) { AnimationState s = this[name]; if (s != null) { s.enabled = false; s.time = 0; } }
 
         internal override void AfterClone()
         {
@@ -135,7 +131,6 @@ namespace UnityEngine
         public float fieldOfView = 60f, orthographicSize = 100f, depth;
         public bool orthographic;
         public CameraClearFlags clearFlags = CameraClearFlags.Skybox;
-        public Color backgroundColor;
 
         public static Camera main
         {
@@ -189,7 +184,6 @@ namespace UnityEngine
             set { mats = value; }
         }
         public Material material { get { return materials[0]; } set { materials[0] = value; } }
-        public Material sharedMaterial { get { return material; } set { material = value; } }
         internal override void AfterClone()
         {
             if (mats != null) mats = System.Array.ConvertAll(mats, m => m == null ? null : new Material(m));
@@ -204,14 +198,12 @@ namespace UnityEngine
         public Vector2[] uv = new Vector2[0];
         public int[] triangles = new int[0];
         public void RecalculateNormals() { normals = new Vector3[vertices.Length]; }
-        public void RecalculateBounds() { }
     }
 
     public class MeshFilter : Component
     {
         private Mesh sharedMeshData;
         public Mesh mesh { get { return sharedMeshData ?? (sharedMeshData = new Mesh()); } set { sharedMeshData = value; } }
-        public Mesh sharedMesh { get { return mesh; } set { mesh = value; } }
     }
 
     public struct Particle

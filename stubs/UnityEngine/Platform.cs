@@ -33,15 +33,11 @@ namespace UnityEngine
         public static Vector3 mousePosition;
         public static Touch[] touches { get { return touchList.ToArray(); } }
         public static int touchCount { get { return touchList.Count; } }
-        public static Touch GetTouch(int index) { return touchList[index]; }
 
         public static bool GetKey(KeyCode key) { return held.Contains(key); }
         public static bool GetKeyDown(KeyCode key) { return down.Contains(key); }
         public static bool GetKeyUp(KeyCode key) { return up.Contains(key); }
-        public static bool anyKey { get { return held.Count > 0 || Array.IndexOf(mouseHeld, true) >= 0; } }
         public static bool anyKeyDown { get { return down.Count > 0 || Array.IndexOf(mouseDown, true) >= 0; } }
-        public static bool GetMouseButton(int button) { return mouseHeld[button]; }
-        public static bool GetMouseButtonDown(int button) { return mouseDown[button]; }
         public static bool GetMouseButtonUp(int button) { return mouseUp[button]; }
 
         // ---------- host side ----------
@@ -136,7 +132,6 @@ namespace UnityEngine
     {
         public static bool isDebugBuild { get { return false; } }
         public static void Log(object message) { Host.Print("log " + message); }
-        public static void LogError(object message) { Host.Print("error " + message); }
         public static void DrawLine(Vector3 start, Vector3 end) { }
     }
 
@@ -171,8 +166,6 @@ namespace UnityEngine
         }
 
         public static bool HasKey(string key) { return values.ContainsKey(key); }
-        public static void DeleteKey(string key) { values.Remove(key); }
-        public static void DeleteAll() { values.Clear(); }
         public static int GetInt(string key) { return GetInt(key, 0); }
         public static int GetInt(string key, int defaultValue) { object v; return values.TryGetValue(key, out v) && v is int i ? i : defaultValue; }
         public static float GetFloat(string key) { return GetFloat(key, 0); }
@@ -218,7 +211,6 @@ namespace UnityEngine
             else error = "Couldn't resolve host";
         }
 
-        public string text { get { return bytes == null ? "" : System.Text.Encoding.UTF8.GetString(bytes); } }
         public Texture2D texture { get { return bytes == null ? null : new Texture2D(8, 8) { name = Path.GetFileNameWithoutExtension(url) }; } }
 
         // A RIFF WAVE file's length comes from its header: data size over bytes per second.
