@@ -2,11 +2,15 @@ using UnityEngine;
 
 
 /// <summary>
-/// Pickup that grants the carrot bonus; it is collected as the cookie is.
+/// Pickup that grants the carrot bonus; it is collected as the horseshoe is.
 /// </summary>
-public class Carrot : Cookie
+public class Carrot : Horseshoe
 {
     protected override void grantBonus() {
         Ingamelogic.Instance.enableCarrotBonus();
+    }
+
+    protected override EffectSounds collectSound {
+        get { return EffectSounds.itembox; }
     }
 }

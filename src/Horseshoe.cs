@@ -33,14 +33,23 @@ public class Horseshoe : MonoBehaviour
         yield return 0;
     }
 
+    // The cookie and the carrot are collected the same way, each granting its own bonus.
+    protected virtual void grantBonus() {
+        Ingamelogic.Instance.enableHorseshoeBonus();
+    }
+
+    protected virtual EffectSounds collectSound {
+        get { return EffectSounds.horseShoe; }
+    }
+
     void onEnter(Trigger t, Collider c) {
         // Only the sleigh's large trigger capsule counts; any other collider entering is ignored.
         if (c == Ingamelogic.Instance.santaTriggerCollider) {
-            Ingamelogic.Instance.enableHorseshoeBonus();
+            grantBonus();
             // Disabled first so the pickup cannot fire again while it flies away.
             gameObject.collider.enabled = false;
             StartCoroutine(animateCollect());
-            SoundManager.Instance.PlayIngameSound(EffectSounds.horseShoe, gameObject);
+            SoundManager.Instance.PlayIngameSound(collectSound, gameObject);
         }
     }
 
