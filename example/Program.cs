@@ -170,6 +170,10 @@ public static class Game
                 Host.Print("sprite " + go.name + ": state " + sprite.CurrentState);
             foreach (Rigidbody body in go.GetComponents<Rigidbody>())
                 Host.Print("body " + go.name + ": position " + go.transform.position + " speed " + body.velocity.magnitude.ToString("0.0", CultureInfo.InvariantCulture));
+            foreach (ParticleEmitter emitter in go.GetComponents<ParticleEmitter>())
+                if (emitter.emit && emitter.enabled) Host.Print("particles " + go.name + ": position " + go.transform.position);
+            foreach (GiftCounter counter in go.GetComponents<GiftCounter>())
+                Host.Print("gift counter: " + string.Join(", ", Array.ConvertAll(Array.FindAll(counter.aPlane_Gifts, g => g.renderer.enabled), g => g.name)));
             // The HUD's parts: the screen root and the pieces directly on it.
             if (Depth(go.transform) <= 2 && go.transform.parent != null && OffScreen(go.transform)) hidden.Add(go.name);
         }

@@ -524,6 +524,8 @@ public static class Scenes
 
         hud.faithStuff = Add<FaithStuff>(Obj("FaithStuff", t));
         hud.faithStuff.pBar_Faith = Add<UIProgressBar>(Obj("pBar_Faith", hud.faithStuff.transform, 40, 0));
+        // The bar stands turned a quarter turn: its own up points to the screen's left, where it hides.
+        hud.faithStuff.pBar_Faith.transform.localRotation = Quaternion.Euler(0, 0, 90);
         hud.faithStuff.bow = Obj("bow", hud.faithStuff.pBar_Faith.transform).transform;
         hud.faithStuff.emitter = Emitter(Obj("FaithParticles", hud.faithStuff.transform), false);
 

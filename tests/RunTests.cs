@@ -107,6 +107,7 @@ public class RunTests : GameTest
         PutSantaAt(lit);
         Assert.True(Chimney.isInsideActived);
         Assert.True(Field<bool>(Get<GiftCounter>("GiftCounter"), "isPulsing"));
+        Assert.True(Hidden("pBar_Faith"));
         Run("tap btn_Throw");
         Assert.Equal(2, Logic.numDeliveredGifts);
         Assert.Equal(200f, Logic.score);
@@ -121,6 +122,7 @@ public class RunTests : GameTest
         Run("wait 1.1");
         Assert.Null(Obj("ZGift0"));
         Assert.Null(Obj("ZGift1"));
+        Assert.False(Hidden("pBar_Faith"));
         Assert.Equal(1, Count(Output, "sound Ingame: hohoho"));
     }
 

@@ -341,6 +341,10 @@ namespace UnityEngine
                 Print("scene " + scenes[load.index].Key + " loaded");
                 foreach (GameObject go in objects.GetRange(first, objects.Count - first))
                     if (go.activeSelf) Activated(go);
+                // Sources that play on awake start once the scene's scripts have woken.
+                foreach (GameObject go in objects.GetRange(first, objects.Count - first))
+                    foreach (AudioSource a in go.GetComponents<AudioSource>())
+                        if (go.activeSelf && !go.destroyed && a.playOnAwake && a.enabled) a.Play();
                 if (load.op != null) load.op.Finish();
             }
         }
