@@ -355,6 +355,8 @@ public class DeerControl : MonoBehaviour
                 if (this.waitForGear0 > 0.6f)
                     this.gear = 0;
             }
+            else
+                this.waitForGear0 = 0f;
             // Longitudinal drag depends on gear, so friction is recomputed on every change.
             if (oldGear != this.gear)
                 setFriction();

@@ -20,7 +20,7 @@ public class GPS : MonoBehaviour
     private float p1Alt = 4, p2Alt = 8;
     private static float p2AltMultiplier;
     private float p1Angle;
-    private static float p1AngleMultiplier;
+    private static float p1AngleMultiplier = 0.25f;
     private float p2Angle;
     private static float p1DistMultiplier = 0.3f, p2DistMultiplier = 0.15f;
     private static float p1AltMultiplier = 0.025f;

@@ -88,7 +88,6 @@ public class Hint : MonoBehaviour
 				{
 					transform.localPosition = new Vector3(-50f, transform.localPosition.y, transform.localPosition.z);
 				}
-				StartCoroutine("waitAndHide");
 			} else
 			{
 				if(transform.localPosition.x < 270f)
@@ -128,8 +127,14 @@ public class Hint : MonoBehaviour
 		{
 			foreach(Hint hint in hints)
 			{
-				hint.isShowing = false;
+				if(hint != null)
+					hint.isShowing = false;
 			}
+		} else
+		{
+			// A permanent hint hides 10 s after its latest show.
+			StopCoroutine("waitAndHide");
+			StartCoroutine("waitAndHide");
 		}
 		isShowing = true;
 	}

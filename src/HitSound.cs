@@ -5,7 +5,8 @@ using UnityEngine;
 public class HitSound : MonoBehaviour
 {
 	/// <summary>
-	/// One shared one-shot source, created by the first instance, serves every HitSound.
+	/// One shared one-shot source, created by the first instance, serves every HitSound without a source
+	/// of its own.
 	/// </summary>
 	private static GameObject go;
 	private static AudioSource myaudio;
@@ -46,6 +47,7 @@ public class HitSound : MonoBehaviour
 			if (Time.time > lastPlayTime + 0.5f) 
 			{
 				// Without its own source, the shared one is moved to the first contact point.
+				AudioSource source = myaudio;
 				if (audio == null) 
 				{
 					myaudio.minDistance = 5f;
@@ -53,14 +55,14 @@ public class HitSound : MonoBehaviour
 				} 
 				else 
 				{
-					myaudio = audio;
+					source = audio;
 				}
 				
-				myaudio.clip = GetClip();
-				myaudio.pitch = UnityEngine.Random.Range(0.8f, 1.2f);
+				source.clip = GetClip();
+				source.pitch = UnityEngine.Random.Range(0.8f, 1.2f);
 				// Force 5 gives half the effects volume; 10 or more gives full.
-				myaudio.volume = Mathf.Clamp01(SoundManager.Instance.EffectsVolume * (collinfo.impactForceSum.magnitude/10f));
-			    myaudio.PlayOneShot(myaudio.clip);
+				source.volume = SoundManager.Instance.EffectsVolume * Mathf.Clamp01(collinfo.impactForceSum.magnitude/10f);
+			    source.PlayOneShot(source.clip);
 				lastPlayTime = Time.time;
 			}
 		}

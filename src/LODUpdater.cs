@@ -18,7 +18,7 @@ public class LODUpdater : MonoBehaviour {
 	// Use this for initialization
 	void Awake () {
 		renderers = GetComponentsInChildren<MeshRenderer>();
-		updateTime = Random.Range(0,1);
+		updateTime = Random.Range(0f,1f);
 	}
 	
 	// Update is called once per frame

@@ -139,12 +139,13 @@ public class MusicPlayer : MonoBehaviour {
 	
 	// Use this for initialization
 	void Awake () {
-		// Only music and effects volumes are restored here; ambientVolume stays at 0 until set,
-		// and PlayAmbient plays nothing while it is 0.
+		// The saved volumes are restored here; ambientVolume stays at 0 until one is saved, and
+		// PlayAmbient plays nothing while it is 0.
 		if(MusicVolume < 0)
 		{
 			MusicVolume = PlayerPrefs.GetFloat("MusicVolume", 1);
 			EffectsVolume = PlayerPrefs.GetFloat("EffectsVolume", 1);
+			AmbientVolume = PlayerPrefs.GetFloat("AmbientVolume", 0);
 		}
 		
 		// Keeps the player and its sources alive across scene loads so music continues between
@@ -399,9 +400,9 @@ public class MusicPlayer : MonoBehaviour {
 			source.volume = volume;
 			source.Play();
 			
-			// Added only when freshly loaded; adding a key that is already cached would throw.
+			// Stored only when freshly loaded; an overlapping load of the same name stores it again.
 			if(!inCache)
-				ClipCache.Add(name, clip);
+				ClipCache[name] = clip;
 		}
 		else
 		{

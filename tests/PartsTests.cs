@@ -49,10 +49,12 @@ public class PartsTests : GameTest
         Assert.True(player.MusicSource.loop);
         player.MusicVolume = 0.3f;
         player.EffectsVolume = 0.6f;
+        player.AmbientVolume = 0.4f;
         PlayerPrefs.Save();
         Game.Boot(PrefsPath);
         Assert.Equal(0.3f, SoundManager.Instance.MusicSource.volume);
         Assert.Equal(0.6f, SoundManager.Instance.EffectsVolume);
+        Assert.Equal(0.4f, SoundManager.Instance.AmbientSource.volume);
         ClearOutput();
         SoundManager.Instance.PlayGUI(GUISounds.click01);
         SoundManager.Instance.mute();
@@ -121,8 +123,17 @@ public class PartsTests : GameTest
         Assert.Equal("Diffuse", Obj("Walls").renderer.material.shader.name);
         Assert.Equal(new Color(0.5f, 0.5f, 0.5f, 0.3f), Obj("pS_GiftHouse").renderer.material.color);
         Transform team = Obj("Szarvasok").transform;
+        // A hit sounds from the crate's own source within the effects volume, then, once that
+        // source is gone, from the shared one.
+        SoundManager.Instance.EffectsVolume = 0.5f;
+        AudioSource own = Obj("Crate").AddComponent<AudioSource>();
         team.position = new Vector3(0, 0.1f, -31.5f);
         Run("wait 0.1", "hold UpArrow", "wait 1");
+        Assert.Matches("sound Crate: hit_wood[12]", Output);
+        Assert.InRange(own.volume, 0.01f, 0.5f);
+        Object.Destroy(own);
+        team.position = new Vector3(0, 0.1f, -31.5f);
+        Run("wait 1");
         Assert.Matches("sound one shot audio: hit_wood[12]", Output);
         Assert.Equal(new Vector3(10, 0.6f, -10), Obj("OldSled").transform.position);
         team.position = new Vector3(-60, 0.1f, 130);

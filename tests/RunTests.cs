@@ -166,10 +166,13 @@ public class RunTests : GameTest
         Assert.Equal(3f, Field<Vector3>(Deers, "dragMultiplier").z);
         Assert.Equal(100f, Field<Vector3>(Deers, "dragMultiplier").x);
         Assert.Equal(0.5f, Get<SledgeEngine>("Szanko").maxAngleMul);
-        Run("wait 20");
+        Run("wait 12");
         Logic.enableCarrotBonus();
         Logic.enableCookieBonus();
-        Run("wait 11");
+        Run("wait 1");
+        // The hint shown again stays for its own 10 s.
+        Assert.True(Field<bool>(Get<Hint>("fasterSledge"), "isShowing"));
+        Run("wait 18");
         Assert.False(Logic.isHorseshoeEnabled);
         Assert.Equal(6f, Field<Vector3>(Deers, "dragMultiplier").x);
         Assert.Equal(1f, Get<SledgeEngine>("Szanko").maxAngleMul);
