@@ -97,6 +97,13 @@ public static class Scenes
         return cam;
     }
 
+    // A menu screen's plain main camera with its listener, and the UI manager its EZ GUI controls need.
+    static void MenuScreenBase()
+    {
+        Add<AudioListener>(Cam("Main Camera", null, true, 0, 0, -10).gameObject);
+        Add<UIManager>(Obj("UIManager", null));
+    }
+
     // The orthographic camera that EZ GUI's HUDs are laid out under (half height 384 at 1024x768).
     static Camera GuiCam(Transform parent)
     {
@@ -276,9 +283,7 @@ public static class Scenes
     // ---------- scene 3: high scores ----------
     static void HighScoresScene()
     {
-        Camera cam = Cam("Main Camera", null, true, 0, 0, -10);
-        Add<AudioListener>(cam.gameObject);
-        Add<UIManager>(Obj("UIManager", null));
+        MenuScreenBase();
         GameObject root = Obj("HighScores", null);
         HighScores hs = Add<HighScores>(root);
         hs.pHsInput = hsInput;
@@ -295,9 +300,7 @@ public static class Scenes
     // ---------- scene 4: options ----------
     static void OptionsScene()
     {
-        Camera cam = Cam("Main Camera", null, true, 0, 0, -10);
-        Add<AudioListener>(cam.gameObject);
-        Add<UIManager>(Obj("UIManager", null));
+        MenuScreenBase();
         GameObject root = Obj("Options", null);
         Options options = Add<Options>(root);
         options.btn_Apply = Btn3D(root.transform, "btn_Apply", 2, -3);
@@ -331,9 +334,7 @@ public static class Scenes
     // ---------- scene 6: help ----------
     static void HelpScene()
     {
-        Camera cam = Cam("Main Camera", null, true, 0, 0, -10);
-        Add<AudioListener>(cam.gameObject);
-        Add<UIManager>(Obj("UIManager", null));
+        MenuScreenBase();
         Help help = Add<Help>(Obj("Help", null));
         help.lbl_Help = Label(help.transform, "lbl_Help", "help");
         help.btn_Back = Button(help.transform, "btn_Back");
