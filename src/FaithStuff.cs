@@ -11,8 +11,8 @@ public class FaithStuff : MonoBehaviour
     private Vector3 bowPos;
     private bool isHidden = false;
     public bool isHeadChangeAllowed = true;
-    private float origY;
-    private float hiddenY;
+    private float origX;
+    private float hiddenX;
     private WaitForSeconds waitTime = new WaitForSeconds(.02f);
 
     private float bowMin = -180;
@@ -50,13 +50,13 @@ public class FaithStuff : MonoBehaviour
     }
     private IEnumerator showAnim()
     {
-        // Despite the name, origY holds the local x position; the bar moves until x returns to it.
-        while (pBar_Faith.transform.localPosition.x < origY)
+        // The bar moves until its local x returns to the shown position.
+        while (pBar_Faith.transform.localPosition.x < origX)
         {
             pBar_Faith.transform.Translate(Vector3.down * Time.deltaTime * 300f);
             yield return new WaitForEndOfFrame();
         }
-        pBar_Faith.transform.localPosition = new Vector3(origY, pBar_Faith.transform.localPosition.y, pBar_Faith.transform.localPosition.z);
+        pBar_Faith.transform.localPosition = new Vector3(origX, pBar_Faith.transform.localPosition.y, pBar_Faith.transform.localPosition.z);
         this.isHidden = false;
         yield return 0;
     }
@@ -69,12 +69,12 @@ public class FaithStuff : MonoBehaviour
 
     private IEnumerator hideAnim()
     {
-        while (pBar_Faith.transform.localPosition.x > this.hiddenY)
+        while (pBar_Faith.transform.localPosition.x > this.hiddenX)
         {
             pBar_Faith.transform.Translate(Vector3.up * Time.deltaTime * 150f);
             yield return new WaitForEndOfFrame();
         }
-        pBar_Faith.transform.localPosition = new Vector3(this.hiddenY, pBar_Faith.transform.localPosition.y, pBar_Faith.transform.localPosition.z);
+        pBar_Faith.transform.localPosition = new Vector3(this.hiddenX, pBar_Faith.transform.localPosition.y, pBar_Faith.transform.localPosition.z);
         isHidden = true;
         yield return 0;
     }
@@ -93,9 +93,9 @@ public class FaithStuff : MonoBehaviour
     {
         if (!isHidden)
         {
-            origY = pBar_Faith.transform.localPosition.x;
+            origX = pBar_Faith.transform.localPosition.x;
             pBar_Faith.transform.Translate(Vector3.up * 200f);
-            hiddenY = pBar_Faith.transform.localPosition.x;
+            hiddenX = pBar_Faith.transform.localPosition.x;
         }
         isHidden = true;
     }

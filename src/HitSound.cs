@@ -9,7 +9,7 @@ public class HitSound : MonoBehaviour
 	/// of its own.
 	/// </summary>
 	private static GameObject go;
-	private static AudioSource myaudio;
+	private static AudioSource sharedSource;
 	public static	bool	muted = false;
 	
 	
@@ -32,7 +32,7 @@ public class HitSound : MonoBehaviour
 		if (go == null) 
 		{
 			go = new GameObject("one shot audio");
-			myaudio = go.AddComponent<AudioSource>();
+			sharedSource = go.AddComponent<AudioSource>();
 		}
 	}
 	
@@ -47,10 +47,10 @@ public class HitSound : MonoBehaviour
 			if (Time.time > lastPlayTime + 0.5f) 
 			{
 				// Without its own source, the shared one is moved to the first contact point.
-				AudioSource source = myaudio;
+				AudioSource source = sharedSource;
 				if (audio == null) 
 				{
-					myaudio.minDistance = 5f;
+					sharedSource.minDistance = 5f;
 					go.transform.position = collinfo.contacts[0].point;
 				} 
 				else 

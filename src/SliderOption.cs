@@ -48,8 +48,8 @@ public void setSensors(int sensorCount)
 		// width.
 		float iniX = -slider.width / 2;
 		
-		float anchoQUnOur = slider.width / sensorCount;
-		float anchoAltReal = slider.height;
+		float sensorWidth = slider.width / sensorCount;
+		float sensorHeight = slider.height;
 		
 		for(int i= 0; i < sensorCount; i++){
 			
@@ -57,12 +57,12 @@ public void setSensors(int sensorCount)
 			go = Instantiate(pSliderSensor) as GameObject;
 			go.transform.parent = slider.transform;
 			go.transform.localPosition = new Vector3(iniX, 0, -0.01f);
-			iniX += anchoQUnOur;
+			iniX += sensorWidth;
 		    	
 			_tapSeeker = go.GetComponent<SliderSensor>();
 			
-			_tapSeeker.btn_Sensor.width = anchoQUnOur;
-			_tapSeeker.btn_Sensor.height = anchoAltReal;
+			_tapSeeker.btn_Sensor.width = sensorWidth;
+			_tapSeeker.btn_Sensor.height = sensorHeight;
 			_tapSeeker.Val = val;
 			val += valIncr;
 			// Every tap goes through OnSensorSensedTap, so the listener always gets the slider's
