@@ -38,7 +38,7 @@ public class DeerControl : MonoBehaviour
     public float SpeedFactor;
     #region flymode vars
     private Vector3 flyvelocity = Vector3.zero;
-    private Vector3 flyforward = (Vector3)Vector2.zero;
+    private Vector3 flyforward = Vector3.zero;
     private Vector3 flyOrigForward = Vector3.zero;
     #endregion
 
@@ -445,7 +445,7 @@ public class DeerControl : MonoBehaviour
                     {
                         // Force is scaled by mass, so it acts as an acceleration; gear sets the
                         // sign for reverse.
-                        this.rigidbody.AddForce(transform.forward * rigidbody.mass * this.tractionForce * (float)gear * this.timeStepMul);
+                        this.rigidbody.AddForce(transform.forward * rigidbody.mass * this.tractionForce * gear * this.timeStepMul);
                     }
                     else if (!handbrake)
                         this.updateBraking(localVelocity, 0.05f);

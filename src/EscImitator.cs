@@ -23,8 +23,7 @@ public class EscImitator : MonoBehaviour
 
 	public void OnBtn_Esc_Input(ref POINTER_INFO ptr)
 	{
-		POINTER_INFO.INPUT_EVENT evt = ptr.evt;
-		if (!(evt == POINTER_INFO.INPUT_EVENT.TAP))
+		if (ptr.evt != POINTER_INFO.INPUT_EVENT.TAP)
 			return;
 
         // Stops the run and clears score and next scene before loading scene index 2.

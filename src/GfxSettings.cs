@@ -136,10 +136,9 @@ public class GfxSettings : MonoBehaviour
 		
 		set
 		{
-			bool enabled = value;
-			Vignetting = enabled;
-			Glow = enabled;
-			Bloom = enabled;
+			Vignetting = value;
+			Glow = value;
+			Bloom = value;
 		}
 	}
 	

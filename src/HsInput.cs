@@ -63,8 +63,7 @@ public class HsInput : MonoBehaviour
     }
     private void OnBtn_Ok_Input(ref POINTER_INFO ptr)
     {
-        POINTER_INFO.INPUT_EVENT evt = ptr.evt;
-        if (evt != POINTER_INFO.INPUT_EVENT.TAP)
+        if (ptr.evt != POINTER_INFO.INPUT_EVENT.TAP)
             return;
 
         Commit();

@@ -167,7 +167,7 @@ public class Ingamelogic
                 {
                     // Rises at 10 units per second toward faith; a drop in faith snaps the bar
                     // down at once.
-                    tmpFaith += (int)Mathf.Sign(faith - tmpFaith) * 10f * Time.deltaTime;
+                    tmpFaith += Mathf.Sign(faith - tmpFaith) * 10f * Time.deltaTime;
                 }
                 else
                 {

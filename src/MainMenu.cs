@@ -97,9 +97,9 @@ public class MainMenu : MonoBehaviour
 			Instantiate(FPS);
 		if (GfxSettings.BumpedMaterilas == false) {
 			Shader s = Shader.Find("Reflective/Diffuse");
-            ((GameObject)btn3D_HighScroes.gameObject).GetComponent<Renderer>().material.shader = s;
-	        ((GameObject)btn3D_Options.gameObject).GetComponent<Renderer>().material.shader = s;
-	        ((GameObject)btn3D_Credits.gameObject).GetComponent<Renderer>().material.shader = s;
+            btn3D_HighScroes.gameObject.GetComponent<Renderer>().material.shader = s;
+	        btn3D_Options.gameObject.GetComponent<Renderer>().material.shader = s;
+	        btn3D_Credits.gameObject.GetComponent<Renderer>().material.shader = s;
 		}
 		
 		// On the Ipad1 and android presets the scene drops both planes and the snow particle
@@ -107,7 +107,7 @@ public class MainMenu : MonoBehaviour
 		if (GfxSettings.CurrentGfxSettings == eGfxPreset.Ipad1 || GfxSettings.CurrentGfxSettings == eGfxPreset.Android) {
 			Destroy(plane1);
 			Destroy(plane2);
-			Destroy(((GameObject)snow.gameObject).GetComponent("WorldParticleCollider"));
+			Destroy(snow.gameObject.GetComponent("WorldParticleCollider"));
 		}
 		
 		// These objects are looked up by name, so renaming them in the scene silently skips the

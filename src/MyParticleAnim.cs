@@ -1,4 +1,3 @@
-using Int = System.Int32;
 using UnityEngine;
 
 /// <summary>
@@ -112,7 +111,7 @@ public class MyParticleAnim : MonoBehaviour {
     
     void reemit(Vector3 worldVelo, Vector3 rndVelo) {
 		pos = new Vector3[particleEmitter.particleCount];
-		for (Int c=0;c < pos.Length;c++) {
+		for (int c=0;c < pos.Length;c++) {
 			pos[c] = particleEmitter.particles[c].position;
 		}
 		particleEmitter.ClearParticles();
@@ -120,7 +119,7 @@ public class MyParticleAnim : MonoBehaviour {
 		particleEmitter.rndVelocity = rndVelo;
 		particleEmitter.Emit();
 		Particle[] particles = particleEmitter.particles;
-		for (Int c=0;c < particles.Length;c++) {
+		for (int c=0;c < particles.Length;c++) {
 			particles[c].position = pos[c];
 		}
 		particleEmitter.particles = particles;

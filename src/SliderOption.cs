@@ -23,7 +23,7 @@ public class SliderOption : MonoBehaviour{
 	{
 		
 		
-		((AutoSpriteControlBase)slider).SetValueChangedDelegate( new EZValueChangedDelegate(OnSlider_ValueChanged) );
+		slider.SetValueChangedDelegate( new EZValueChangedDelegate(OnSlider_ValueChanged) );
 		// Uses whatever startValue holds at the moment this Awake runs.
 		slider.defaultValue = startValue;
 	}
@@ -41,7 +41,7 @@ public void setSensors(int sensorCount)
 		SliderSensor _tapSeeker;
 		
 		// The sensors are spaced evenly from 0 to 1. For example, 5 sensors give steps of 0.25.
-		float valIncr = 1.0f / (float)(sensorCount - 1);
+		float valIncr = 1.0f / (sensorCount - 1);
 		
 		float val = 0;
 		// Sensors are laid out from the slider's left edge, each one a sensorCount-th of the
