@@ -49,7 +49,7 @@ public class GPS : MonoBehaviour
         // does the same.
         mu = 2;
         ray = new Ray(transform.position, Vector3.down);
-        rayOrigin = new Vector3(0, 0, 0);
+        rayOrigin = Vector3.zero;
         terrainLayer = 1 << LayerMask.NameToLayer("Palya");
     }
     void Update()

@@ -449,7 +449,7 @@ public class Ingamelogic
                         a.name = "ZCookie" + i;
                         a.transform.position = giftsParent.transform.GetChild(bonus[i]).position;
                         a.transform.rotation = giftsParent.transform.GetChild(bonus[i]).rotation;
-                        a.transform.Rotate(new Vector3(1, 0, 0), 270);
+                        a.transform.Rotate(Vector3.right, 270);
                         a.transform.parent = giftsParent.transform;
                         pickups.Add(a);
                         break;
@@ -460,7 +460,7 @@ public class Ingamelogic
                         a.name = "ZCarrot" + i;
                         a.transform.position = giftsParent.transform.GetChild(bonus[i]).position;
                         a.transform.rotation = giftsParent.transform.GetChild(bonus[i]).rotation;
-                        a.transform.Rotate(new Vector3(1, 0, 0), 270);
+                        a.transform.Rotate(Vector3.right, 270);
                         a.transform.parent = giftsParent.transform;
                         pickups.Add(a);
                         break;
@@ -471,7 +471,7 @@ public class Ingamelogic
                         a.name = "ZHorseshoe" + i;
                         a.transform.position = giftsParent.transform.GetChild(bonus[i]).position;
                         a.transform.rotation = giftsParent.transform.GetChild(bonus[i]).rotation;
-                        a.transform.Rotate(new Vector3(1, 0, 0), 270);
+                        a.transform.Rotate(Vector3.right, 270);
                         a.transform.parent = giftsParent.transform;
                         pickups.Add(a);
                         break;

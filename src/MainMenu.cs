@@ -137,7 +137,7 @@ public class MainMenu : MonoBehaviour
 	   
 	   //ponemos el fade desactivado
 	   pS_Fade.gameObject.active = false;
-	   pS_Fade.gameObject.renderer.material.color = new Color(0,0,0,0);
+	   pS_Fade.gameObject.renderer.material.color = Color.clear;
 		
 	   if (SoundManager.Instance.CurrentMode != MusicModes.General)
 	   {
@@ -213,7 +213,7 @@ public class MainMenu : MonoBehaviour
 	{
 	   //variables de fade
 	   pS_Fade.gameObject.active = false;
-	   pS_Fade.gameObject.renderer.material.color = new Color(0,0,0,0);
+	   pS_Fade.gameObject.renderer.material.color = Color.clear;
 		
 		mainCam.transform.localPosition = OriginalCamPos;
 		mainCam.animation.Play("cam_idle");

@@ -46,10 +46,10 @@ public class Mute : MonoBehaviour {
 	void position() {
 		if (muted) {				
 			btnOff.transform.localPosition = new Vector3 (-10000, 0, 0); 
-			btnOn.transform.localPosition = new Vector3 (0, 0, 0);
+			btnOn.transform.localPosition = Vector3.zero;
 		} else {
 			btnOn.transform.localPosition = new Vector3 (-10000, 0, 0); 
-			btnOff.transform.localPosition = new Vector3 (0, 0, 0);
+			btnOff.transform.localPosition = Vector3.zero;
 		}
 	}
 
@@ -57,7 +57,7 @@ public class Mute : MonoBehaviour {
 		if(ptr.evt == POINTER_INFO.INPUT_EVENT.TAP) {
 			//on
 			btnOn.transform.localPosition = new Vector3 (-10000, 0, 0); 
-			btnOff.transform.localPosition = new Vector3 (0, 0, 0);
+			btnOff.transform.localPosition = Vector3.zero;
 			SoundManager.Instance.unMute();
 			if (sledgeSounds != null) sledgeSounds.GetComponent<SledgeSounds>().unMute();
 			HitSound.muted = false;
@@ -69,7 +69,7 @@ public class Mute : MonoBehaviour {
 		if(ptr.evt == POINTER_INFO.INPUT_EVENT.TAP) {
 			//OFF
 			btnOff.transform.localPosition = new Vector3 (-10000, 0, 0); 
-			btnOn.transform.localPosition = new Vector3 (0, 0, 0);
+			btnOn.transform.localPosition = Vector3.zero;
 			SoundManager.Instance.mute();
 			if (sledgeSounds != null) sledgeSounds.GetComponent<SledgeSounds>().mute ();
 			HitSound.muted = true;

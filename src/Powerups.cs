@@ -25,11 +25,11 @@ public class Powerups : MonoBehaviour
     public void setPowerupVisibility(ePowerups which, bool isVisible) {
         if (dPowerups[which].IsVisible && !isVisible) {
             //hide
-            dPowerups[which].transform.localPosition += new Vector3(0,1,0) * 10000 * -1;
+            dPowerups[which].transform.localPosition += Vector3.down * 10000;
             dPowerups[which].IsVisible = false;
         } else if (!dPowerups[which].IsVisible && isVisible){
             //show
-            dPowerups[which].transform.localPosition += new Vector3(0,1,0) * 10000;
+            dPowerups[which].transform.localPosition += Vector3.up * 10000;
             dPowerups[which].IsVisible = true;
         }
     }

@@ -8,7 +8,7 @@ using System.Collections.Generic;
 public class VisibilityManager
 {
 
-	private static Vector3 BASEPOS = new Vector3(0,0,0);
+	private static Vector3 BASEPOS = Vector3.zero;
 	private static Vector3 HIDEPOS = new Vector3(-10000,0,0);
 
 	private static VisibilityManager instance = null;
