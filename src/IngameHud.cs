@@ -77,7 +77,7 @@ public class IngameHud : MonoBehaviour
         if (GuiManagerExtra.guiCam != null)
         {
             halfHeight = GuiManagerExtra.guiCam.orthographicSize;
-            halfWidth = GuiManagerExtra.guiCam.orthographicSize * ((float)Screen.width / (float)Screen.height);
+            halfWidth = GuiManagerExtra.guiCam.orthographicSize * ((float)Screen.width / Screen.height);
         }
 
         giftCounter.transform.localPosition = new Vector3(0f, -halfHeight + 100f, giftCounter.transform.localPosition.z);

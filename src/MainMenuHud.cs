@@ -112,7 +112,7 @@ public	class	MainMenuHud	:	MonoBehaviour
 				yLim = GuiManagerExtra.guiCam.orthographicSize;
 				// Half the visible width is orthographicSize times the aspect ratio. For example,
 				// size 100 at 1920x1080 gives 177.8, so fullscreen is placed at x = 127.8.
-				xLim = GuiManagerExtra.guiCam.orthographicSize * ((float)Screen.width / (float)Screen.height);
+				xLim = GuiManagerExtra.guiCam.orthographicSize * ((float)Screen.width / Screen.height);
 			}
 		
 			
